@@ -78,6 +78,77 @@ if (Module1.ata(rd, code) != 0) {
 throw new System.InvalidOperationException("Reader approveDHPairing failed");
 }
 }
+public static SmartphoneReader[] getReadersList() {
+var list = new SmartphoneReader[Module1.asn()];
+for (int i = 0; i < list.Length; ++i) {
+var ctxptr = (VReader*)Module1.@new(48);
+if (Module1.aso(ctxptr, i) == null) {
+Module1.delete(ctxptr , 48);
+throw new System.InvalidOperationException("Reader getReadersList failed");
+}
+list[i] = new SmartphoneReader(ctxptr);
+}
+return list;
+}
+public bool haveCard() {
+bool present;
+if (Module1.asj(rd, &present) != 0) {
+throw new System.InvalidOperationException("Reader haveCard failed");
+}
+return present;
+}
+public string pairingName {
+get {
+var name = Module1.ask(rd);
+if (name == null) {
+throw new System.InvalidOperationException("Reader pairingName failed");
+}
+return take(name);
+}
+}
+public bool pairingInProgress() {
+bool inProgress;
+if (Module1.asl(rd, &inProgress) != 0) {
+throw new System.InvalidOperationException("Reader pairingInProgress failed");
+}
+return inProgress;
+}
+public bool doingDiscovery() {
+bool on;
+if (Module1.asm(rd, &on) != 0) {
+throw new System.InvalidOperationException("Reader doingDiscovery failed");
+}
+return on;
+}
+// JPAKE pairing: returns the seed that the phone is to be given.
+public string startPairing() {
+char* seed;
+if (Module1.atd(rd, &seed) != 0) {
+Module1.free(seed);
+throw new System.InvalidOperationException("Reader startPairing failed");
+}
+return take(seed);
+}
+// ECDH pairing: blocks until the phone answers with its label and the code, or the pairing ends.
+public uint doDHPairing(int timeout, ref string label) {
+char* l;
+uint code;
+if (Module1.atb(rd, (uint)timeout, &l, &code) != 0) {
+Module1.free(l);
+throw new System.InvalidOperationException("Reader doDHPairing failed");
+}
+label = take(l);
+return code;
+}
+// Copies a string that Module1 handed over and frees it.
+private static string take(char* s) {
+try {
+return new string(s);
+}
+finally {
+Module1.free(s);
+}
+}
 protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
 if (disposing) {
 ReleaseReader();

@@ -69,6 +69,7 @@ namespace DriverControl
         {
             pairingBtn.Text = "&Start pairing";
             pairingSeedLbl.Text = "";
+            pairingSeedQrCode.Text = "";
             pairingStarted = false;
         }
 
@@ -146,6 +147,28 @@ namespace DriverControl
 
         private void pairingBtn_Click(Object sender, EventArgs e)
         {
+            try
+            {
+                if (!pairingStarted)
+                {
+                    writeMessage("Starting pairing");
+                    String seed = currentDev.startPairing();
+                    pairingSeedLbl.Text = seed;
+                    pairingSeedQrCode.Text = seed;
+                    pairingBtn.Text = "&Stop pairing";
+                    pairingStarted = true;
+                }
+                else
+                {
+                    writeMessage("Stopping pairing");
+                    currentDev.stopPairing();
+                    resetForm();
+                }
+            }
+            catch (Exception ex)
+            {
+                writeMessage("Error: " + ex.Message);
+            }
         }
 
         private void ejectBtn_Click(Object sender, EventArgs e)
