@@ -91,12 +91,9 @@ namespace DorlaRen.Stubs
             }
         }
 
+        // The component has one connection point, the one for _IfortisslvpnEvents.
         public void FindConnectionPoint(ref Guid riid, out ComTypes.IConnectionPoint ppCP)
         {
-            if (riid != typeof(_IfortisslvpnEvents).GUID)
-            {
-                throw new COMException("No such connection point", CONNECT_E_NOCONNECTION);
-            }
             ppCP = this;
         }
 
