@@ -56,7 +56,7 @@ namespace Security.Tests
             Assert.Contains("session=abc", received);
             Assert.Contains("user=bob", received);
             Assert.Equal("bob", client.getCookie(new Uri(site, "other/path"), "user"));
-            Assert.Throws<NullReferenceException>(() => client.getCookie(site, "missing"));
+            Assert.Null(client.getCookie(site, "missing"));
         }
 
         private class DrawnList : IconListBox

@@ -55,8 +55,8 @@ namespace RadiusDemo
 
         public string getCookie(Uri u, string cookieName)
         {
-            // GetCookies returns null for a missing name, so reading Value then throws.
-            return cookies.GetCookies(u)[cookieName].Value;
+            // A name the server has not set gives null.
+            return cookies.GetCookies(u)[cookieName]?.Value;
         }
     }
 

@@ -31,6 +31,7 @@ namespace RadiusDemo
             RConnection item;
 
             var r = e.Bounds;
+            var brush = new System.Drawing.SolidBrush(e.ForeColor);
 
             try
             {
@@ -41,14 +42,17 @@ namespace RadiusDemo
                 if (img != null)
                 {
                     e.Graphics.DrawImage(img, r.Left, r.Top);
-                    e.Graphics.DrawString(item.ToString(), e.Font, new System.Drawing.SolidBrush(e.ForeColor), r.Left + img.Width, r.Top);
+                    e.Graphics.DrawString(item.ToString(), e.Font, brush, r.Left + img.Width, r.Top);
+                    // Each read of the resource builds a new bitmap.
+                    img.Dispose();
                 }
                 else
                 {
-                    e.Graphics.DrawString(item.ToString(), e.Font, new System.Drawing.SolidBrush(e.ForeColor), r.Left + imgWidth, r.Top);
+                    e.Graphics.DrawString(item.ToString(), e.Font, brush, r.Left + imgWidth, r.Top);
                 }
             }
             catch { }
+            brush.Dispose();
             base.OnDrawItem(e);
         }
     }
