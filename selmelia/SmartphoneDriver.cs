@@ -1,45 +1,40 @@
 using System;
-using System.Runtime.InteropServices;
 namespace selmelia {
-public unsafe partial class SmartphoneDriver {
-static SmartphoneDriver() {
-// The hardware ID that the virtual reader's device nodes are installed under.
-hwID = (char*)Marshal.StringToHGlobalUni("ROOT\\SMARTPHONEVREADER");
+public unsafe partial class SmartphoneDriver : IDisposable {
+protected static char* hwID;
+protected char* devPath;
+protected char* devID;
+protected void* hDevice;
+private void ReleaseDriver() {
+// Closes the device before its path and ID strings are freed.
+Close();
+Native.free(devPath);
+Native.free(devID);
+// Nulling the fields keeps a later release from passing the freed blocks again.
+devPath = null;
+devID = null;
 }
-private SmartphoneDriver(int index) {
-char* path;
-char* id;
-void* h;
-if (Module1.ath(index, &path, &id, &h) != 0) {
-throw new System.InvalidOperationException("Reader getDriversList failed");
-}
-devPath = path;
-devID = id;
-hDevice = h;
-}
-public static void addRules() {
-if (Module1.atf() != 0) {
-throw new System.InvalidOperationException("Reader addRules failed");
+public string devName {
+get {
+return new string(devPath);
 }
 }
-public static uint installDevice() {
-return Module1.atg(hwID);
+public override string ToString() {
+return new string(devID);
 }
-public static SmartphoneDriver[] getDriversList() {
-var list = new SmartphoneDriver[Module1.asn()];
-for (int i = 0; i < list.Length; ++i) {
-list[i] = new SmartphoneDriver(i);
-}
-return list;
-}
-public void removeDevice() {
-if (Module1.ati(hDevice) != 0) {
-throw new System.InvalidOperationException("Reader removeDevice failed");
+protected virtual void Dispose(bool disposing) {
+if (disposing) {
+ReleaseDriver();
 }
 }
-public void Close() {
-Module1.atj(hDevice);
-hDevice = null;
+public void Dispose() {
+Dispose(true);
+GC.SuppressFinalize(this);
+}
+public enum pairingStatus {
+pairingSuccessfull,
+pairingTimeout,
+pairingFailure
 }
 }
 }

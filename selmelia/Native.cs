@@ -14,11 +14,11 @@ public char* name;
 /// The assembly's own native half: reader blocks and strings live in native memory, and the calls go
 /// to the virtual reader driver. Status calls return 0 when the driver takes them.
 /// </summary>
-internal static unsafe class Module1 {
-public static void* @new(uint size) {
-return (void*)Marshal.AllocHGlobal((int)size);
+internal static unsafe class Native {
+public static void* @new(int size) {
+return (void*)Marshal.AllocHGlobal(size);
 }
-public static void delete(void* ptr, uint size) {
+public static void delete(void* ptr, int size) {
 Marshal.FreeHGlobal((IntPtr)ptr);
 }
 public static void free(void* ptr) {
@@ -28,92 +28,92 @@ private static char* str(string s) {
 return (char*)Marshal.StringToHGlobalUni(s);
 }
 // Readers and drivers: one of each per device node, in the driver's order.
-public static int asn() {
+public static int ReaderCount() {
 return VirtualReaderDevice.Nodes().Length;
 }
-public static VReader* aso(VReader* rd, int index) {
+public static VReader* GetReader(VReader* rd, int index) {
 var nodes = VirtualReaderDevice.Nodes();
 if (index >= nodes.Length) return null;
 rd->node = nodes[index];
 rd->name = str(VirtualReaderDevice.ReaderName(rd->node));
 return rd;
 }
-public static VReader* asp(VReader* rd, VReader* src) {
+public static VReader* CopyReader(VReader* rd, VReader* src) {
 rd->node = src->node;
 rd->name = str(new string(src->name));
 return rd;
 }
-public static void asq(VReader* rd) {
+public static void DestroyReader(VReader* rd) {
 free(rd->name);
 }
-public static int ash(VReader* rd) {
+public static int OpenReader(VReader* rd) {
 return VirtualReaderDevice.Open(rd->node);
 }
-public static int asi(VReader* rd) {
+public static int CloseReader(VReader* rd) {
 return VirtualReaderDevice.Close(rd->node);
 }
-public static char* asr(VReader* rd) {
+public static char* ReaderName(VReader* rd) {
 return rd->name;
 }
-public static int asj(VReader* rd, bool* present) {
+public static int HaveCard(VReader* rd, bool* present) {
 string card; bool pairing, discovering;
 int status = VirtualReaderDevice.State(rd->node, out card, out pairing, out discovering);
 *present = card != null;
 return status;
 }
 // The paired phone's name, to be freed by the caller; null when there is none.
-public static char* ask(VReader* rd) {
+public static char* PairingName(VReader* rd) {
 string card; bool pairing, discovering;
 VirtualReaderDevice.State(rd->node, out card, out pairing, out discovering);
 return str(card);
 }
-public static int asl(VReader* rd, bool* inProgress) {
+public static int PairingInProgress(VReader* rd, bool* inProgress) {
 string card; bool discovering;
 return VirtualReaderDevice.State(rd->node, out card, out *inProgress, out discovering);
 }
-public static int asm(VReader* rd, bool* on) {
+public static int DoingDiscovery(VReader* rd, bool* on) {
 string card; bool pairing;
 return VirtualReaderDevice.State(rd->node, out card, out pairing, out *on);
 }
-public static int ass(VReader* rd, uint timeout_sec) {
+public static int EnableDiscovery(VReader* rd, uint timeout_sec) {
 return VirtualReaderDevice.EnableDiscovery(rd->node, timeout_sec);
 }
-public static int ast(VReader* rd) {
+public static int DisableDiscovery(VReader* rd) {
 return VirtualReaderDevice.DisableDiscovery(rd->node);
 }
 // JPAKE: the seed goes to *seed, to be freed by the caller.
-public static int atd(VReader* rd, char** seed) {
+public static int StartPairing(VReader* rd, char** seed) {
 string s;
 int status = VirtualReaderDevice.StartPairing(rd->node, out s);
 *seed = str(s);
 return status;
 }
 // ECDH: the phone's label goes to *label, to be freed by the caller.
-public static int atb(VReader* rd, uint timeout_sec, char** label, uint* code) {
+public static int DoDHPairing(VReader* rd, uint timeout_sec, char** label, uint* code) {
 string l;
 int status = VirtualReaderDevice.DhPairing(rd->node, timeout_sec, out l, out *code);
 *label = str(l);
 return status;
 }
-public static int ata(VReader* rd, uint code) {
+public static int ApproveDHCode(VReader* rd, uint code) {
 return VirtualReaderDevice.ApproveCode(rd->node, code);
 }
-public static int atc(VReader* rd) {
+public static int StopPairing(VReader* rd) {
 return VirtualReaderDevice.StopPairing(rd->node);
 }
-public static int ate(VReader* rd) {
+public static int Eject(VReader* rd) {
 return VirtualReaderDevice.Eject(rd->node);
 }
-public static int atf() {
+public static int AddRules() {
 return VirtualReaderDevice.AddFirewallRule("Smartphone Virtual Reader discovery")
 | VirtualReaderDevice.AddFirewallRule("Smartphone Virtual Reader pairing");
 }
-public static uint atg(char* hwID) {
+public static uint InstallDevice(char* hwID) {
 return (uint)VirtualReaderDevice.Install(new string(hwID));
 }
 // The driver of the device node at index: its path, its instance ID and a handle (the node, in a
-// native block freed by atj).
-public static int ath(int index, char** path, char** id, void** hDevice) {
+// native block freed by CloseDriver).
+public static int GetDriver(int index, char** path, char** id, void** hDevice) {
 var nodes = VirtualReaderDevice.Nodes();
 if (index >= nodes.Length) return VirtualReaderDevice.Refused;
 *path = str(VirtualReaderDevice.ReaderName(nodes[index]));
@@ -123,10 +123,10 @@ int* node = (int*)@new(sizeof(int));
 *hDevice = node;
 return 0;
 }
-public static int ati(void* hDevice) {
+public static int RemoveDevice(void* hDevice) {
 return VirtualReaderDevice.Remove(*(int*)hDevice);
 }
-public static void atj(void* hDevice) {
+public static void CloseDriver(void* hDevice) {
 free(hDevice);
 }
 }

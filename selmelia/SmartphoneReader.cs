@@ -1,16 +1,15 @@
 using System;
-using System.Runtime.InteropServices;
 namespace selmelia {
 public unsafe class SmartphoneReader : IDisposable {
 private VReader* rd;
 public SmartphoneReader(SmartphoneReader src) {
-// Allocates the 48-byte native block that asp fills from src. If the allocation yields null, rd
+// Allocates the native block that CopyReader fills from src. If the allocation yields null, rd
 // stays null.
-var ctxptr = (VReader*)Module1.@new(48);
+var ctxptr = (VReader*)Native.@new(sizeof(VReader));
 bool constructed = false;
 try {
 if (ctxptr != null) {
-rd = Module1.asp(ctxptr , src.rd);
+rd = Native.CopyReader(ctxptr, src.rd);
 }
 else {
 rd = null;
@@ -18,9 +17,9 @@ rd = null;
 constructed = true;
 }
 finally {
-// When asp throws, rd never received the block, so the block is freed here.
+// When CopyReader throws, rd never received the block, so the block is freed here.
 if (!constructed) {
-Module1.delete(ctxptr , 48);
+Native.delete(ctxptr, sizeof(VReader));
 }
 }
 }
@@ -32,58 +31,58 @@ private void ReleaseReader() {
 var ptr = rd;
 // Makes repeated disposal a no-op once rd is null.
 if (ptr==null) return;
-Module1.asq(ptr);
-// The size 48 must match the allocation in the copy constructor.
-Module1.delete(ptr , 48);
+Native.DestroyReader(ptr);
+// The size must match the allocation in the copy constructor.
+Native.delete(ptr, sizeof(VReader));
 rd = null;
 }
 public void Open() {
-if (Module1.ash(rd) != 0) {
+if (Native.OpenReader(rd) != 0) {
 throw new System.InvalidOperationException("Reader open failed");
 }
 }
 public void Close() {
-Module1.asi(rd);
+Native.CloseReader(rd);
 }
 public void stopPairing() {
-if (Module1.atc(rd) != 0) {
+if (Native.StopPairing(rd) != 0) {
 throw new System.InvalidOperationException("Reader stopPairing failed");
 }
 }
 public void eject() {
-if (Module1.ate(rd) != 0) {
+if (Native.Eject(rd) != 0) {
 throw new System.InvalidOperationException("Reader eject failed");
 }
 }
 public string devName {
 get {
-return new string(Module1.asr(rd));
+return new string(Native.ReaderName(rd));
 }
 }
 public override string ToString() {
-return new string(Module1.asr(rd));
+return new string(Native.ReaderName(rd));
 }
 public void enableDiscovery(int timeout_sec) {
-if (Module1.ass(rd, (uint)timeout_sec) != 0) {
+if (Native.EnableDiscovery(rd, (uint)timeout_sec) != 0) {
 throw new System.InvalidOperationException("Reader enableDiscovery failed");
 }
 }
 public void disableDiscovery() {
-if (Module1.ast(rd) != 0) {
+if (Native.DisableDiscovery(rd) != 0) {
 throw new System.InvalidOperationException("Reader disableDiscovery failed");
 }
 }
 public void approveDHCode(uint code) {
-if (Module1.ata(rd, code) != 0) {
+if (Native.ApproveDHCode(rd, code) != 0) {
 throw new System.InvalidOperationException("Reader approveDHPairing failed");
 }
 }
 public static SmartphoneReader[] getReadersList() {
-var list = new SmartphoneReader[Module1.asn()];
+var list = new SmartphoneReader[Native.ReaderCount()];
 for (int i = 0; i < list.Length; ++i) {
-var ctxptr = (VReader*)Module1.@new(48);
-if (Module1.aso(ctxptr, i) == null) {
-Module1.delete(ctxptr , 48);
+var ctxptr = (VReader*)Native.@new(sizeof(VReader));
+if (Native.GetReader(ctxptr, i) == null) {
+Native.delete(ctxptr, sizeof(VReader));
 throw new System.InvalidOperationException("Reader getReadersList failed");
 }
 list[i] = new SmartphoneReader(ctxptr);
@@ -92,14 +91,14 @@ return list;
 }
 public bool haveCard() {
 bool present;
-if (Module1.asj(rd, &present) != 0) {
+if (Native.HaveCard(rd, &present) != 0) {
 throw new System.InvalidOperationException("Reader haveCard failed");
 }
 return present;
 }
 public string pairingName {
 get {
-var name = Module1.ask(rd);
+var name = Native.PairingName(rd);
 if (name == null) {
 throw new System.InvalidOperationException("Reader pairingName failed");
 }
@@ -108,14 +107,14 @@ return take(name);
 }
 public bool pairingInProgress() {
 bool inProgress;
-if (Module1.asl(rd, &inProgress) != 0) {
+if (Native.PairingInProgress(rd, &inProgress) != 0) {
 throw new System.InvalidOperationException("Reader pairingInProgress failed");
 }
 return inProgress;
 }
 public bool doingDiscovery() {
 bool on;
-if (Module1.asm(rd, &on) != 0) {
+if (Native.DoingDiscovery(rd, &on) != 0) {
 throw new System.InvalidOperationException("Reader doingDiscovery failed");
 }
 return on;
@@ -123,8 +122,8 @@ return on;
 // JPAKE pairing: returns the seed that the phone is to be given.
 public string startPairing() {
 char* seed;
-if (Module1.atd(rd, &seed) != 0) {
-Module1.free(seed);
+if (Native.StartPairing(rd, &seed) != 0) {
+Native.free(seed);
 throw new System.InvalidOperationException("Reader startPairing failed");
 }
 return take(seed);
@@ -133,23 +132,23 @@ return take(seed);
 public uint doDHPairing(int timeout, ref string label) {
 char* l;
 uint code;
-if (Module1.atb(rd, (uint)timeout, &l, &code) != 0) {
-Module1.free(l);
+if (Native.DoDHPairing(rd, (uint)timeout, &l, &code) != 0) {
+Native.free(l);
 throw new System.InvalidOperationException("Reader doDHPairing failed");
 }
 label = take(l);
 return code;
 }
-// Copies a string that Module1 handed over and frees it.
+// Copies a string that Native handed over and frees it.
 private static string take(char* s) {
 try {
 return new string(s);
 }
 finally {
-Module1.free(s);
+Native.free(s);
 }
 }
-protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
+protected virtual void Dispose(bool disposing) {
 if (disposing) {
 ReleaseReader();
 }
