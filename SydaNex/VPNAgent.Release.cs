@@ -2,13 +2,13 @@ namespace SydaNex
 {
 	public partial class VPNAgent
 	{
-		private unsafe void eh()
+		private unsafe void ReleaseAgent()
 		{
 			// Destroys and frees the block once; mClass is null after that.
 			if (mClass != null)
 			{
-				Module1.ec((CSslvpnAgent*)mClass);
-				Module1.delete(mClass);
+				Native.DestroyAgent((CSslvpnAgent*)mClass);
+				Native.delete(mClass);
 				mClass = null;
 			}
 		}

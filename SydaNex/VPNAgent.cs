@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.CompilerServices;
-using System.Runtime.InteropServices;
 
 namespace SydaNex
 {
@@ -10,31 +9,31 @@ namespace SydaNex
 
 		public unsafe VPNAgent()
 		{
-			CSslvpnAgent* ptr = (CSslvpnAgent*)Module1.@new(9476u);
-			bool flag = false;
+			CSslvpnAgent* ptr = (CSslvpnAgent*)Native.@new(sizeof(CSslvpnAgent));
+			bool constructed = false;
 			CSslvpnAgent* value;
 			try
 			{
 				if (ptr != null)
 				{
-					value = Module1.eg(ptr);
-					flag = true;
+					value = Native.ConstructAgent(ptr);
+					constructed = true;
 				}
 				else
 				{
 					// A null allocation leaves mClass null, and every later call passes that null
 					// pointer on.
 					value = null;
-					flag = true;
+					constructed = true;
 				}
 			}
 			finally
 			{
-				// flag stays false only if the call on the new block throws; the block is then
+				// constructed stays false only if the call on the new block throws; the block is then
 				// freed before the exception propagates, so it cannot leak.
-				if (!flag)
+				if (!constructed)
 				{
-					Module1.delete(ptr);
+					Native.delete(ptr);
 				}
 			}
 			mClass = value;
@@ -42,27 +41,27 @@ namespace SydaNex
 
 		public unsafe VPNAgent(VPNAgent other)
 		{
-			CSslvpnAgent* ptr = (CSslvpnAgent*)Module1.@new(9476u);
-			bool flag = false;
+			CSslvpnAgent* ptr = (CSslvpnAgent*)Native.@new(sizeof(CSslvpnAgent));
+			bool constructed = false;
 			CSslvpnAgent* value;
 			try
 			{
 				if (ptr != null)
 				{
-					value = Module1.eg(ptr, (CSslvpnAgent*)other.mClass);
-					flag = true;
+					value = Native.ConstructAgent(ptr, (CSslvpnAgent*)other.mClass);
+					constructed = true;
 				}
 				else
 				{
 					value = null;
-					flag = true;
+					constructed = true;
 				}
 			}
 			finally
 			{
-				if (!flag)
+				if (!constructed)
 				{
-					Module1.delete(ptr);
+					Native.delete(ptr);
 				}
 			}
 			mClass = value;
@@ -71,32 +70,32 @@ namespace SydaNex
 		[SpecialName]
 		public unsafe VPNAgent op_Assign(VPNAgent other)
 		{
-			Module1.ef((CSslvpnAgent*)mClass, (CSslvpnAgent*)other.mClass);
+			Native.AssignAgent((CSslvpnAgent*)mClass, (CSslvpnAgent*)other.mClass);
 			// Returning this lets assignments be chained.
 			return this;
 		}
 
 		public unsafe int Initialize()
 		{
-			return Module1.ea((CSslvpnAgent*)mClass);
+			return Native.Initialize((CSslvpnAgent*)mClass);
 		}
 
 		public unsafe int SetSslvpnExclusiveRouting(uint routing)
 		{
-			return Module1.dy((CSslvpnAgent*)mClass, routing);
+			return Native.SetSslvpnExclusiveRouting((CSslvpnAgent*)mClass, routing);
 		}
 
 		public unsafe int SetSslvpnLogLevel(int level)
 		{
-			return Module1.dx((CSslvpnAgent*)mClass, level);
+			return Native.SetSslvpnLogLevel((CSslvpnAgent*)mClass, level);
 		}
 
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected virtual void Dispose(bool disposing)
 		{
 			// Cleanup runs only when disposing is true; a call with false does nothing.
 			if (disposing)
 			{
-				eh();
+				ReleaseAgent();
 			}
 		}
 

@@ -18,11 +18,11 @@ namespace SydaNex
 	/// The assembly's own native half: the agent blocks live in native memory and talk to the SSL VPN
 	/// service.
 	/// </summary>
-	internal static unsafe class Module1
+	internal static unsafe class Native
 	{
-		public static void* @new(uint size)
+		public static void* @new(int size)
 		{
-			return (void*)Marshal.AllocHGlobal((int)size);
+			return (void*)Marshal.AllocHGlobal(size);
 		}
 
 		public static void delete(void* ptr)
@@ -30,25 +30,25 @@ namespace SydaNex
 			Marshal.FreeHGlobal((IntPtr)ptr);
 		}
 
-		public static CSslvpnAgent* eg(CSslvpnAgent* agent)
+		public static CSslvpnAgent* ConstructAgent(CSslvpnAgent* agent)
 		{
 			*agent = default(CSslvpnAgent);
 			return agent;
 		}
 
-		public static CSslvpnAgent* eg(CSslvpnAgent* agent, CSslvpnAgent* other)
+		public static CSslvpnAgent* ConstructAgent(CSslvpnAgent* agent, CSslvpnAgent* other)
 		{
-			return ef(eg(agent), other);
+			return AssignAgent(ConstructAgent(agent), other);
 		}
 
 		/// <summary>
 		/// Copies the block; a copy of an agent that has a session opens a session of its own.
 		/// </summary>
-		public static CSslvpnAgent* ef(CSslvpnAgent* agent, CSslvpnAgent* other)
+		public static CSslvpnAgent* AssignAgent(CSslvpnAgent* agent, CSslvpnAgent* other)
 		{
 			if (agent != other)
 			{
-				ec(agent);
+				DestroyAgent(agent);
 				*agent = *other;
 				if (other->session != 0)
 				{
@@ -58,7 +58,7 @@ namespace SydaNex
 			return agent;
 		}
 
-		public static int ea(CSslvpnAgent* agent)
+		public static int Initialize(CSslvpnAgent* agent)
 		{
 			if (agent->session == 0)
 			{
@@ -67,17 +67,17 @@ namespace SydaNex
 			return 0;
 		}
 
-		public static int dy(CSslvpnAgent* agent, uint routing)
+		public static int SetSslvpnExclusiveRouting(CSslvpnAgent* agent, uint routing)
 		{
 			return SslvpnService.SetExclusiveRouting(agent->session, routing);
 		}
 
-		public static int dx(CSslvpnAgent* agent, int level)
+		public static int SetSslvpnLogLevel(CSslvpnAgent* agent, int level)
 		{
 			return SslvpnService.SetLogLevel(agent->session, level);
 		}
 
-		public static void ec(CSslvpnAgent* agent)
+		public static void DestroyAgent(CSslvpnAgent* agent)
 		{
 			if (agent->session != 0)
 			{
