@@ -29,7 +29,7 @@ namespace DorlaRen
             try
             {
                 System.Threading.Monitor.Enter(this, ref lockTaken);
-                if ((this.m_ConnectionPoint != null))
+                if (this.m_ConnectionPoint != null)
                 {
                     foreach (_IfortisslvpnEvents_SinkHelper eventSinkHelper in this.m_aEventSinkHelpers)
                     {

@@ -21,26 +21,8 @@ namespace DorlaRen
         
         private void Init()
         {
-            ComTypes.IConnectionPoint tempConnectionPoint = null;
-            Guid tempGuid = new Guid(new byte[] {
-                    (byte)194, 
-                    (byte)68, 
-                    (byte)178, 
-                    (byte)139, 
-                    (byte)138, 
-                    (byte)96, 
-                    (byte)72, 
-                    (byte)75, 
-                    (byte)137, 
-                    (byte)236, 
-                    (byte)47, 
-                    (byte)1, 
-                    (byte)10, 
-                    (byte)247, 
-                    (byte)149, 
-                    (byte)86});
-            this.m_ConnectionPointContainer.FindConnectionPoint(ref tempGuid, out tempConnectionPoint);
-            this.m_ConnectionPoint = ((ComTypes.IConnectionPoint)(tempConnectionPoint));
+            Guid tempGuid = typeof(_IfortisslvpnEvents).GUID;
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref tempGuid, out this.m_ConnectionPoint);
             this.m_aEventSinkHelpers = new ArrayList();
         }
 
@@ -54,16 +36,14 @@ namespace DorlaRen
                 System.Threading.Monitor.Enter(this, ref lockTaken);
                 // The connection point is null until the first add and again after the last
                 // remove, so Init runs lazily each time.
-                if ((this.m_ConnectionPoint == null))
+                if (this.m_ConnectionPoint == null)
                 {
                     this.Init();
                 }
                 _IfortisslvpnEvents_SinkHelper eventSinkHelper = new _IfortisslvpnEvents_SinkHelper();
-                int tempInt = 0;
-                m_ConnectionPoint.Advise(eventSinkHelper, out tempInt);
                 // The cookie from Advise is the only way to detach this sink later in Unadvise.
-                eventSinkHelper.m_dwCookie = tempInt;
-                eventSinkHelper.m_statuschangeDelegate = (eventHandler);
+                m_ConnectionPoint.Advise(eventSinkHelper, out eventSinkHelper.m_dwCookie);
+                eventSinkHelper.m_statuschangeDelegate = eventHandler;
                 m_aEventSinkHelpers.Add(eventSinkHelper);
             }
             finally
@@ -83,22 +63,22 @@ namespace DorlaRen
                 System.Threading.Monitor.Enter(this, ref lockTaken);
                 // The list is null before any add and after the last remove, so removing then does
                 // nothing.
-                if ((m_aEventSinkHelpers != null))
+                if (m_aEventSinkHelpers != null)
                 {
                     int helperCount = m_aEventSinkHelpers.Count;
                     int index;
-                    for (index = 0; (index < helperCount); index = (index + 1))
+                    for (index = 0; index < helperCount; index++)
                     {
-                        _IfortisslvpnEvents_SinkHelper eventSinkHelper = ((_IfortisslvpnEvents_SinkHelper)(this.m_aEventSinkHelpers[index]));
-                        if (((eventSinkHelper.m_statuschangeDelegate != null)
-                                    && (eventSinkHelper.m_statuschangeDelegate.Equals(eventHandler) == true)))
+                        _IfortisslvpnEvents_SinkHelper eventSinkHelper = (_IfortisslvpnEvents_SinkHelper)this.m_aEventSinkHelpers[index];
+                        if (eventSinkHelper.m_statuschangeDelegate != null
+                                    && eventSinkHelper.m_statuschangeDelegate.Equals(eventHandler))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(index);
                             m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
                             // helperCount was read before RemoveAt, so a value of 1 or less means
                             // the last listener just left. Releasing the point and nulling both
                             // fields makes the next add run Init again.
-                            if ((helperCount <= 1))
+                            if (helperCount <= 1)
                             {
                                 System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
@@ -123,7 +103,7 @@ namespace DorlaRen
         public _IfortisslvpnEvents_EventProvider(object container)
         {
             // The cast throws if the container does not implement IConnectionPointContainer.
-            this.m_ConnectionPointContainer = ((ComTypes.IConnectionPointContainer)(container));
+            this.m_ConnectionPointContainer = (ComTypes.IConnectionPointContainer)container;
         }
         public void Dispose()
         {
