@@ -19,7 +19,7 @@ namespace DriverControl
         private const string CLSID_FIREWALL_MANAGER = "{304CE942-6E39-40D8-943A-B913C40C9CD4}";
         private Boolean pairingStarted;
 
-        private Task t;
+        private Task pairingTask;
 
         private IContainer components;
         private GroupBox groupBox1;
@@ -264,7 +264,7 @@ namespace DriverControl
             }
         }
 
-        private void timer1_Tick(Object sender, EventArgs e)
+        private void stateTmr_Tick(Object sender, EventArgs e)
         {
             updateState();
         }
@@ -391,8 +391,8 @@ namespace DriverControl
                                 ));
                         }
                     };
-                    t = new Task(act, "doDHPairing");
-                    t.Start();
+                    pairingTask = new Task(act, "doDHPairing");
+                    pairingTask.Start();
                 }
                 catch (Exception ex)
                 {
@@ -771,7 +771,7 @@ namespace DriverControl
             // 
             this.stateTmr.Enabled = true;
             this.stateTmr.Interval = 1000;
-            this.stateTmr.Tick += new System.EventHandler(this.timer1_Tick);
+            this.stateTmr.Tick += new System.EventHandler(this.stateTmr_Tick);
             // 
             // deviceName
             // 
